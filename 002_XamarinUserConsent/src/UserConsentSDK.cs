@@ -1,0 +1,20 @@
+using Android.Content;
+using Android.OS;
+using Rg.Plugins.Popup;
+using Xamarin.Forms;
+
+namespace Xamarin.UserConsent
+{
+    public static class UserConsentSDK
+    {
+        public static void Init(Context context, Bundle bundle)
+        {
+            Popup.Init(context);
+            // Skip Forms initialization when the host app has already done it.
+            if(!Forms.IsInitialized)
+            {
+                Forms.Init(context, bundle);
+            }
+        }
+    }
+}
