@@ -5,6 +5,9 @@ using Xamarin.Forms;
 
 namespace Xamarin.UserConsent
 {
+    // Inside Xamarin.*, a bare Forms names the namespace Xamarin.Forms, not the class.
+    using Forms = Xamarin.Forms.Forms;
+
     public static class UserConsentSDK
     {
         public static void Init(Context context, Bundle bundle)

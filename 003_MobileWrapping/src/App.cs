@@ -7,6 +7,7 @@ using Microsoft.AppCenter;
 
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
+using Xamarin.UserConsent;
 
 namespace MobileWrapping
 {

@@ -99,7 +99,7 @@ namespace MobileWrapping
         public static async Task<string> Action(string data)
         {
             // This parse runs before the try block. Input that cannot be parsed throws to the
-            // caller instead of producing an error reply.
+            // caller, which logs it, instead of producing an error reply.
             var action = ParseActionBase(data);
 
             var callback = "__invokeMobileWrappingActionCallback_";
@@ -173,7 +173,7 @@ namespace MobileWrapping
                         if (!CheckNetworkAccess()) {
                             throw new Exception("No internet available");
                         }
-                        var player = await GameCenter.GetLocalPlayer(forceReload: true);
+                        var player = await GameCenter.GetLocalPlayer(signIn: true);
                         result = "{id:" + action.Id + ",status:'done',data:{player:" + JsonConvert.SerializeObject(player) + "}}";
                         break;
 

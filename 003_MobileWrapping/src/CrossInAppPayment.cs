@@ -68,6 +68,22 @@ namespace MobileWrapping
 
 
     /// <summary>
+    /// A purchase as the platform store reports it.
+    /// </summary>
+    public class InAppPaymentPurchase
+    {
+        public string Id { get; set; }
+        public string ProductId { get; set; }
+        public string PurchaseToken { get; set; }
+        public string Payload { get; set; }
+        public DateTime TransactionDateUtc { get; set; }
+        public bool AutoRenewing { get; set; }
+        public bool IsAcknowledged { get; set; }
+        public PurchaseState State { get; set; }
+        public ConsumptionState ConsumptionState { get; set; }
+    }
+
+    /// <summary>
     /// InAppPayment exception
     /// </summary>
     public class InAppPaymentPurchaseException : Exception

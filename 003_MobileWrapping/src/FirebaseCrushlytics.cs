@@ -11,7 +11,7 @@ namespace MobileWrapping
 	/// </summary>
 	public class FirebaseCrushlytics : IFirebaseCrushlytics
 	{
-		FirebaseCrushlytics() { }
+		public FirebaseCrushlytics() { }
 		public void SendEvent(string eventId) { }
 
 		public void SendEvent(string eventId, string paramName, string value) { }

@@ -71,13 +71,13 @@ namespace MobileWrapping
             if (data == null)
                 return;
 
-            string message = await Bridge.Action(data);
-
-            if (_disposed)
-                return;
-
             try
             {
+                string message = await Bridge.Action(data);
+
+                if (_disposed)
+                    return;
+
                 if (Device.RuntimePlatform == Device.Android)
                     await EvaluateJavascript.Invoke(message);
                 else if (Device.RuntimePlatform == Device.iOS)

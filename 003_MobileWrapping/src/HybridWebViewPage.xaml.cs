@@ -6,7 +6,6 @@ using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.StyleSheets;
 using Xamarin.Forms.Xaml;
 using Plugin.LatestVersion;

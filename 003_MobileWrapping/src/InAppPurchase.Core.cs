@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
-[assembly: Dependency(typeof(MobileWrapping.InAppPurchase))]
+[assembly: Dependency(typeof(MobileWrapping.Purchase))]
 namespace MobileWrapping
 {
     public class InAppPaymentResult

@@ -42,6 +42,13 @@ namespace MobileWrapping
         Consumed
     }
 
+    public enum PurchaseState
+    {
+        Unspecified,
+        Purchased,
+        PaymentPending
+    }
+
     public enum GameCenterPlayerSighInStatusEnum
     {
         None,
@@ -106,6 +113,39 @@ namespace MobileWrapping
         /// pass only signedData and signature.
         /// </summary>
         Task<bool> VerifyPurchase(string signedData, string signature, string productId = null, string transactionId = null);
+    }
+
+    /// <summary>
+    /// The platform store behind CrossInAppPayment. PurchaseAsync returns null or throws
+    /// InAppPaymentPurchaseException when nothing is bought.
+    /// </summary>
+    public interface IInAppPayment : System.IDisposable
+    {
+        Task<bool> ConnectAsync();
+        Task DisconnectAsync();
+        Task<InAppPaymentPurchase> PurchaseAsync(string productId, ItemType itemType, IInAppPaymentVerifyPurchase verifyPurchase);
+        Task<bool> ConsumePurchaseAsync(string productId, string purchaseToken);
+    }
+
+    public interface IFirebaseAnalytics
+    {
+        void SendEvent(string eventId, IDictionary<string, string> parameters);
+    }
+
+    public interface IFirebaseCrushlytics
+    {
+        void SendEvent(string eventId, IDictionary<string, string> parameters);
+        void RecordException(System.Exception e);
+    }
+
+    public interface IAppsFlyerAnalytics
+    {
+        void SendEvent(string eventId, IDictionary<string, string> parameters);
+    }
+
+    public interface IFacebookServiceSDK
+    {
+        void SendEvent(string eventId, IDictionary<string, string> parameters);
     }
 
     public interface IAdInterstitial

@@ -1,7 +1,6 @@
-using Bridge;
+using static MobileWrapping.Bridge;
 using MobileWrapping.Resx;
 using Rg.Plugins.Popup.Services;
-using Shared;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -133,8 +132,8 @@ namespace MobileWrapping
         }
 
         /// <summary>
-        /// Both branches call RateApplication, so every rating from 1 to 5 goes to the platform
-        /// store prompt.
+        /// Four or five stars go to the platform store prompt; one to three open the feedback
+        /// popup.
         /// </summary>
         async Task CheckAppCountAndRate()
         {
@@ -144,7 +143,7 @@ namespace MobileWrapping
             }
             else
             {
-                await RateApplication();
+                await FeedbackApplication();
             }
         }
 
