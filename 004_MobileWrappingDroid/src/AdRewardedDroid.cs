@@ -4,6 +4,7 @@ using Android.Gms.Ads;
 using Android.Gms.Ads.Reward;
 using Android.OS;
 using Google.Ads.Mediation.Admob;
+using Xamarin.UserConsent;
 
 namespace MobileWrapping.Droid
 {

@@ -17,7 +17,7 @@ namespace MobileWrapping.Droid
             new InAppPaymentPurchase
             {
                 AutoRenewing = purchase.IsAutoRenewing,
-                ConsumptionState = ConsumptionState.Unavailable,
+                ConsumptionState = ConsumptionState.NoYetConsumed,
                 Id = purchase.OrderId,
                 IsAcknowledged = purchase.IsAcknowledged,
                 Payload = purchase.DeveloperPayload,

@@ -49,6 +49,9 @@ namespace MobileWrapping.Droid
             Platform.Init(this, bundle);
             UserConsentSDK.Init(this, bundle);
             MobileAds.Initialize(ApplicationContext, Constants.AdMobApplicationId);
+            new AdRewardedDroid();
+            new PushNotifications();
+            Bridge.GameCenter = new GameCenterDroid(this);
 
             App theApp = new App();
             LoadApplication(theApp);

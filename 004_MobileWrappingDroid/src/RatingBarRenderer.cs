@@ -3,6 +3,7 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(MobileWrapping.CustomRatingBar), typeof(MobileWrapping.Droid.RatingBarRenderer))]
 namespace MobileWrapping.Droid
 {
     class RatingBarRenderer : ViewRenderer<CustomRatingBar, RatingBar>

@@ -4,6 +4,25 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+namespace Java.Lang
+{
+    public class Object : IDisposable
+    {
+        public Class Class => new Class(GetType());
+        public void Dispose() => Dispose(true);
+        protected virtual void Dispose(bool disposing) { }
+    }
+}
+
+namespace Java.Lang
+{
+    public class Class
+    {
+        internal Class(System.Type type) { Name = type.FullName; }
+        public string Name { get; }
+    }
+}
+
 namespace Android.Runtime
 {
     [AttributeUsage(AttributeTargets.All)]
@@ -44,9 +63,14 @@ namespace Android.OS
 
 namespace Android.Content
 {
-    public class Context
+    public class Context : Java.Lang.Object
     {
+        public const string NotificationService = "notification";
+
         public virtual Context ApplicationContext => Android.App.Application.Context;
+        public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources();
+
+        public object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : null;
 
         public virtual void StartActivity(Intent intent) => Emulator.StartActivity(intent);
     }
@@ -65,6 +89,9 @@ namespace Android.Content
 
         public Intent(string action, Android.Net.Uri data) { Action = action; Data = data; }
         public Intent(Context context, Type type) { Component = type; }
+
+        /// <summary>Set on an intent for another app's activity that answers with a result (null: cancelled).</summary>
+        internal Func<Intent> Answer { get; set; }
 
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent PutExtra(string key, string value) { Extras.PutString(key, value); return this; }
@@ -105,6 +132,8 @@ namespace Android.App
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
 
+        public void StartActivityForResult(Intent intent, int requestCode) => Emulator.StartActivityForResult(this, intent, requestCode);
+
         public void Finish()
         {
             IsFinishing = true;
@@ -138,6 +167,9 @@ namespace Android.Views
 
     public class Window
     {
+        /// <summary>What the window shows, bottom to top.</summary>
+        public ViewGroup DecorView { get; } = new ViewGroup(null);
+
         public WindowManagerFlags Flags { get; private set; }
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
     }

@@ -74,9 +74,16 @@ namespace Android
         /// <summary>The activity on the screen, or null once the app has left it.</summary>
         public static Activity Top => activities.LastOrDefault();
 
+        /// <summary>The installed app's code.</summary>
+        public static Assembly App { get; private set; }
+
         /// <summary>Starts the app as the launcher does: its MainLauncher activity.</summary>
         public static void Launch(Assembly app)
         {
+            App = app;
+            var manifest = System.Xml.Linq.XElement.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
+            PackageName = (string)manifest.Attribute("package");
+            VersionName = (string)manifest.Attribute(System.Xml.Linq.XNamespace.Get("http://schemas.android.com/apk/res/android") + "versionName");
             Application.Context = new Application();
             var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             StartActivity(new Intent(Application.Context, launcher));
@@ -101,6 +108,24 @@ namespace Android
                 activity.Create(null);
                 if (previous != null && previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                     previous.Finish();
+            });
+        }
+
+        /// <summary>
+        /// Another app's activity that answers gives its result to the activity that asked, after
+        /// the call returns; one that does not answer is printed.
+        /// </summary>
+        public static void StartActivityForResult(Activity activity, Intent intent, int requestCode)
+        {
+            if (intent.Answer == null)
+            {
+                StartActivity(intent);
+                return;
+            }
+            Post(() =>
+            {
+                var data = intent.Answer();
+                activity.Result(requestCode, data == null ? Result.Canceled : Result.Ok, data);
             });
         }
 

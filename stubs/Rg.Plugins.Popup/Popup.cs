@@ -2,9 +2,13 @@
 // appears on the device like any page.
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Android.App;
 using Android.Content;
+using Android.Views;
+using Xamarin.Forms.Platform.Android.AppCompat;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
+using View = Android.Views.View;
 
 namespace Rg.Plugins.Popup
 {
@@ -28,6 +32,9 @@ namespace Rg.Plugins.Popup.Pages
         protected virtual Task OnAppearingAnimationEndAsync() => Task.CompletedTask;
         protected virtual Task OnDisappearingAnimationBeginAsync() => Task.CompletedTask;
         protected virtual Task OnDisappearingAnimationEndAsync() => Task.CompletedTask;
+
+        /// <summary>False lets the back key close the popup.</summary>
+        protected override bool OnBackButtonPressed() => false;
 
         /// <summary>True closes the popup.</summary>
         protected virtual bool OnBackgroundClicked() => true;
@@ -66,14 +73,24 @@ namespace Rg.Plugins.Popup.Services
         public static PopupNavigation Instance { get; } = new PopupNavigation();
 
         readonly List<PopupPage> stack = new List<PopupPage>();
+        readonly Dictionary<PopupPage, View> views = new Dictionary<PopupPage, View>();
 
         public IReadOnlyList<PopupPage> PopupStack => stack;
 
         /// <summary>Runs on the main thread, whichever thread calls it.</summary>
         public Task PushAsync(PopupPage page, bool animate = true) => OnMainThread(async () =>
         {
-            page.Parent = Application.Current;
+            page.Parent = Xamarin.Forms.Application.Current;
             stack.Add(page);
+            // On the device the popup covers the activity's window; a tap on its backdrop reaches the page.
+            if (Popup.Context is Activity activity)
+            {
+                var backdrop = new ViewGroup(activity);
+                backdrop.AddView(Platform.CreateRendererWithContext(page, activity).View);
+                backdrop.Click += (s, e) => page.SendBackgroundClick();
+                activity.Window.DecorView.AddView(backdrop);
+                views[page] = backdrop;
+            }
             await page.Appear();
         });
 
@@ -83,6 +100,8 @@ namespace Rg.Plugins.Popup.Services
                 return;
             var page = stack[stack.Count - 1];
             stack.Remove(page);
+            if (views.Remove(page, out var backdrop))
+                ((Activity)Popup.Context).Window.DecorView.RemoveView(backdrop);
             await page.Disappear();
             page.Parent = null;
         });

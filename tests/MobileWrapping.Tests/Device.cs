@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Android;
+using Rg.Plugins.Popup.Services;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -7,24 +10,47 @@ using Xunit;
 namespace MobileWrapping.Tests
 {
     /// <summary>
-    /// A fresh device for each test: an empty data folder, the network on, and what the device
-    /// prints captured.
+    /// A fresh device for each test: an empty data folder, the network on, no account, and what the
+    /// device prints captured. Launch and Input run the app as the host does.
     /// </summary>
     public abstract class DeviceTest : IDisposable
     {
+        protected static readonly Assembly AndroidApp = typeof(MobileWrapping.Droid.MainActivity).Assembly;
         protected readonly StringWriter Screen = new StringWriter();
         readonly TextWriter console = Console.Out;
 
         protected DeviceTest()
         {
-            var data = Path.Combine(Path.GetTempPath(), "device-test-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("DEVICE_DATA", data);
-            Environment.SetEnvironmentVariable("DEVICE_NETWORK", null);
-            Environment.SetEnvironmentVariable("STORE_VERSION", null);
+            Environment.SetEnvironmentVariable("DEVICE_DATA", Path.Combine(Path.GetTempPath(), "device-test-" + Guid.NewGuid().ToString("N")));
+            foreach (var setting in new[] { "DEVICE_NETWORK", "DEVICE_ACCOUNT", "STORE_VERSION" })
+                Environment.SetEnvironmentVariable(setting, null);
             Console.SetOut(Screen);
             Xamarin.Forms.Forms.Init(null, null);
         }
 
-        public void Dispose() => Console.SetOut(console);
+        protected void Launch(bool consent = true)
+        {
+            new Xamarin.UserConsent.UserConsent().IsAccepted = consent;
+            Emulator.Launch(AndroidApp);
+        }
+
+        protected void Input(string line) => Android.Screen.Input(line);
+
+        protected string Shown()
+        {
+            Screen.GetStringBuilder().Clear();
+            Android.Screen.Print();
+            return Screen.ToString();
+        }
+
+        public void Dispose()
+        {
+            while (PopupNavigation.Instance.PopupStack.Count > 0)
+                PopupNavigation.Instance.PopAsync();
+            while (Emulator.Top != null)
+                Emulator.Top.Finish();
+            Emulator.Pump(50);
+            Console.SetOut(console);
+        }
     }
 }

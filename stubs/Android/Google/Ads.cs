@@ -1,0 +1,126 @@
+// Stand-in for Google Mobile Ads (AdMob) with rewarded video: each request is printed with its ad
+// unit and npa extra; a test ad loads later on the main thread, and Show posts the ad's events after
+// it returns, as the SDK does. Offline, a load fails with the network error.
+using System;
+using Android;
+using Android.Content;
+using Android.Gms.Ads.Reward;
+using Android.OS;
+
+namespace Android.Gms.Ads
+{
+    public static class MobileAds
+    {
+        public static void Initialize(Context context, string applicationId) => Emulator.Print("ads initialized: " + applicationId);
+
+        public static IRewardedVideoAd GetRewardedVideoAdInstance(Context context) => new RewardedVideoAd();
+    }
+
+    public class AdListener : Java.Lang.Object { }
+
+    public class AdRequest
+    {
+        public const int ErrorCodeNetworkError = 2;
+        public const int ErrorCodeNoFill = 3;
+
+        internal Bundle NetworkExtras { get; private set; }
+
+        public class Builder
+        {
+            readonly AdRequest request = new AdRequest();
+            public Builder AddTestDevice(string deviceId) => this;
+            public Builder AddNetworkExtrasBundle(Java.Lang.Class adapter, Bundle extras) { request.NetworkExtras = extras; return this; }
+            public AdRequest Build() => request;
+        }
+    }
+}
+
+namespace Android.Gms.Ads.Reward
+{
+    public interface IRewardItem
+    {
+        string Type { get; }
+        int Amount { get; }
+    }
+
+    public interface IRewardedVideoAdListener
+    {
+        void OnRewarded(IRewardItem reward);
+        void OnRewardedVideoAdClosed();
+        void OnRewardedVideoAdFailedToLoad(int errorCode);
+        void OnRewardedVideoAdLeftApplication();
+        void OnRewardedVideoAdLoaded();
+        void OnRewardedVideoAdOpened();
+        void OnRewardedVideoCompleted();
+        void OnRewardedVideoStarted();
+    }
+
+    public interface IRewardedVideoAd
+    {
+        string UserId { get; set; }
+        IRewardedVideoAdListener RewardedVideoAdListener { get; set; }
+        bool IsLoaded { get; }
+        void LoadAd(string adUnitId, AdRequest request);
+        void Show();
+    }
+
+    public class RewardedVideoAd : IRewardedVideoAd
+    {
+        /// <summary>For a test's own use: how many of the next loads fail (no fill).</summary>
+        public static int FailingLoads { get; set; }
+        /// <summary>For a test's own use: the next ads close before their reward.</summary>
+        public static bool CloseEarly { get; set; }
+
+        public string UserId { get; set; }
+        public IRewardedVideoAdListener RewardedVideoAdListener { get; set; }
+        public bool IsLoaded { get; private set; }
+
+        public void LoadAd(string adUnitId, AdRequest request)
+        {
+            Emulator.Print("ad request: " + adUnitId + " npa=" + (request.NetworkExtras?.GetString("npa") ?? "none"));
+            Emulator.Post(() =>
+            {
+                var error = !Emulator.IsOnline ? AdRequest.ErrorCodeNetworkError : FailingLoads > 0 ? AdRequest.ErrorCodeNoFill : 0;
+                if (error == 0)
+                {
+                    IsLoaded = true;
+                    RewardedVideoAdListener?.OnRewardedVideoAdLoaded();
+                    return;
+                }
+                FailingLoads = Math.Max(0, FailingLoads - 1);
+                RewardedVideoAdListener?.OnRewardedVideoAdFailedToLoad(error);
+            });
+        }
+
+        public void Show()
+        {
+            if (!IsLoaded)
+                return;
+            IsLoaded = false;
+            Emulator.Print("ad shown: rewarded video");
+            var listener = RewardedVideoAdListener;
+            Emulator.Post(() =>
+            {
+                listener.OnRewardedVideoAdOpened();
+                listener.OnRewardedVideoStarted();
+                if (!CloseEarly)
+                {
+                    listener.OnRewardedVideoCompleted();
+                    listener.OnRewarded(new RewardItem());
+                }
+                listener.OnRewardedVideoAdClosed();
+            });
+        }
+
+        class RewardItem : IRewardItem
+        {
+            public string Type => "reward";
+            public int Amount => 1;
+        }
+    }
+}
+
+namespace Google.Ads.Mediation.Admob
+{
+    public class AdMobAdapter : Java.Lang.Object { }
+}
