@@ -24,6 +24,9 @@ namespace MobileWrapping.Tests
             Environment.SetEnvironmentVariable("DEVICE_DATA", Path.Combine(Path.GetTempPath(), "device-test-" + Guid.NewGuid().ToString("N")));
             foreach (var setting in new[] { "DEVICE_NETWORK", "DEVICE_ACCOUNT", "STORE_VERSION" })
                 Environment.SetEnvironmentVariable(setting, null);
+            Android.Gms.Ads.Reward.RewardedVideoAd.CloseEarly = false;
+            Android.BillingClient.Api.BillingClient.RefuseConnection = false;
+            Android.BillingClient.Api.BillingClient.NextPurchase = null;
             Console.SetOut(Screen);
             Xamarin.Forms.Forms.Init(null, null);
         }
@@ -35,6 +38,8 @@ namespace MobileWrapping.Tests
         }
 
         protected void Input(string line) => Android.Screen.Input(line);
+
+        protected int Count(string text) => Screen.ToString().Split(text).Length - 1;
 
         protected string Shown()
         {

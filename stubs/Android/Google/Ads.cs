@@ -1,6 +1,7 @@
 // Stand-in for Google Mobile Ads (AdMob) with rewarded video: each request is printed with its ad
 // unit and npa extra; a test ad loads later on the main thread, and Show posts the ad's events after
-// it returns, as the SDK does. Offline, a load fails with the network error.
+// it returns, as the SDK does. Offline, a load fails with the network error. Only a test's own call
+// may make an ad close before its reward.
 using System;
 using Android;
 using Android.Content;
@@ -21,7 +22,6 @@ namespace Android.Gms.Ads
     public class AdRequest
     {
         public const int ErrorCodeNetworkError = 2;
-        public const int ErrorCodeNoFill = 3;
 
         internal Bundle NetworkExtras { get; private set; }
 
@@ -66,8 +66,6 @@ namespace Android.Gms.Ads.Reward
 
     public class RewardedVideoAd : IRewardedVideoAd
     {
-        /// <summary>For a test's own use: how many of the next loads fail (no fill).</summary>
-        public static int FailingLoads { get; set; }
         /// <summary>For a test's own use: the next ads close before their reward.</summary>
         public static bool CloseEarly { get; set; }
 
@@ -80,15 +78,13 @@ namespace Android.Gms.Ads.Reward
             Emulator.Print("ad request: " + adUnitId + " npa=" + (request.NetworkExtras?.GetString("npa") ?? "none"));
             Emulator.Post(() =>
             {
-                var error = !Emulator.IsOnline ? AdRequest.ErrorCodeNetworkError : FailingLoads > 0 ? AdRequest.ErrorCodeNoFill : 0;
-                if (error == 0)
+                if (!Emulator.IsOnline)
                 {
-                    IsLoaded = true;
-                    RewardedVideoAdListener?.OnRewardedVideoAdLoaded();
+                    RewardedVideoAdListener?.OnRewardedVideoAdFailedToLoad(AdRequest.ErrorCodeNetworkError);
                     return;
                 }
-                FailingLoads = Math.Max(0, FailingLoads - 1);
-                RewardedVideoAdListener?.OnRewardedVideoAdFailedToLoad(error);
+                IsLoaded = true;
+                RewardedVideoAdListener?.OnRewardedVideoAdLoaded();
             });
         }
 

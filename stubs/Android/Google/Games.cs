@@ -79,6 +79,7 @@ namespace Android.Gms.Auth.Api.SignIn
         {
             Answer = () =>
             {
+                Emulator.Print("google sign-in: " + (DeviceAccount ?? "no account on the device"));
                 if (DeviceAccount == null)
                     return null;
                 File.WriteAllText(GrantFile, DeviceAccount);

@@ -1,0 +1,143 @@
+using System;
+using System.Net;
+using System.Threading.Tasks;
+using Android.BillingClient.Api;
+using Android.Gms.Ads.Reward;
+using Xunit;
+
+namespace MobileWrapping.Tests
+{
+    public class AdTests : DeviceTest
+    {
+        [Fact]
+        public void RewardedAdLoadsShowsRewardsAndReloads()
+        {
+            Launch();
+            Input("{\"action\":\"AdRewarded_IsLoaded\",\"id\":2}");
+            Input("{\"action\":\"AdRewarded_Show\",\"id\":3}");
+            Assert.Contains("AdRewarded_IsLoaded({id:2,status:'done',data:{isLoaded:true}});", Screen.ToString());
+            Assert.Contains("AdRewarded_Show({id:3,status:'done',data:{rewarded:true}});", Screen.ToString());
+            Assert.Equal(2, Count("ad request: {your-admob-android-rewarded-id} npa=none"));
+        }
+
+        [Fact]
+        public void DeclinedConsentAsksForNonPersonalisedAds()
+        {
+            Launch(consent: false);
+            Assert.Contains("npa=1", Screen.ToString());
+            Assert.DoesNotContain("npa=none", Screen.ToString());
+        }
+
+        [Fact]
+        public void FailedLoadIsRetriedTwiceAndOfflineIsNotLoaded()
+        {
+            Environment.SetEnvironmentVariable("DEVICE_NETWORK", "off");
+            Launch();
+            Assert.Equal(3, Count("ad request:"));
+            Input("{\"action\":\"AdRewarded_IsLoaded\",\"id\":2}");
+            Assert.Contains("isLoaded:false", Screen.ToString());
+        }
+
+        [Fact]
+        public void AdClosedBeforeItsRewardGivesNoReward()
+        {
+            RewardedVideoAd.CloseEarly = true;
+            Launch();
+            Input("{\"action\":\"AdRewarded_Show\",\"id\":3}");
+            Assert.Contains("data:{rewarded:false}", Screen.ToString());
+        }
+    }
+
+    public class PushTests : DeviceTest
+    {
+        [Fact]
+        public void LaunchCreatesTheChannelAndSubscribesTheTopic()
+        {
+            Launch();
+            Assert.Contains("notification channel: bubble_shooter_notification_channel (Bubble Shooter Notifications)", Screen.ToString());
+            Assert.Contains("firebase: subscribed to topic reminder", Screen.ToString());
+        }
+
+        [Fact]
+        public void MessageBecomesANotification()
+        {
+            Launch();
+            Input("push {\"title\":\"Hi\",\"body\":\"Play now\"}");
+            Assert.Contains("notification 100 on bubble_shooter_notification_channel: Hi / Play now", Screen.ToString());
+        }
+
+        [Fact]
+        public void DataOnlyMessageTakesTitleAndBodyFromDataElseDefaults()
+        {
+            Launch();
+            Input("push {\"data\":{\"title\":\"Bonus\",\"level\":\"4\"}}");
+            Input("push {\"data\":{}}");
+            Assert.Contains(": Bonus / Notification; tap: intent MobileWrapping.Droid.MainActivity extras {title=Bonus, level=4}", Screen.ToString());
+            Assert.Contains(": Message / Notification; tap: intent MobileWrapping.Droid.MainActivity\n", Screen.ToString());
+        }
+
+        [Fact]
+        public void ImageUrlAddsTheBigPicture()
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:18765/");
+            listener.Start();
+            Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAYAAACddGYaAAAAEUlEQVR4nGNgYGD4z4AEMDkATMIBAd6dP08AAAAASUVORK5CYII=");
+                context.Response.OutputStream.Write(png);
+                context.Response.Close();
+            });
+            Launch();
+            Input("push {\"title\":\"Hi\",\"data\":{\"ImageUrl\":\"http://127.0.0.1:18765/picture.png\"}}");
+            listener.Stop();
+            Assert.Contains("; picture 3x2", Screen.ToString());
+        }
+    }
+
+    public class PurchaseTests : DeviceTest
+    {
+        const string Buy = "{\"action\":\"buyProduct\",\"id\":4,\"data\":{\"productId\":\"coins_100\",\"payload\":\"p1\"}}";
+
+        [Fact]
+        public void UnpaidFlowAnswersFalse()
+        {
+            Launch();
+            Input(Buy);
+            Assert.Contains("billing flow: coins_100", Screen.ToString());
+            Assert.Contains("billing: disconnected", Screen.ToString());
+            Assert.Contains("buyProduct({id:4,status:'done',data:{result:false}});", Screen.ToString());
+        }
+
+        [Fact]
+        public void PurchaseAnswersTrueAndIsConsumed()
+        {
+            BillingClient.NextPurchase = Android.BillingClient.Api.PurchaseState.Purchased;
+            Launch();
+            Input(Buy);
+            Assert.Contains("billing: consumed", Screen.ToString());
+            Assert.Contains("data:{result:true}", Screen.ToString());
+        }
+
+        [Fact]
+        public void PendingPurchaseAnswersTrueWithoutConsuming()
+        {
+            BillingClient.NextPurchase = Android.BillingClient.Api.PurchaseState.Pending;
+            Launch();
+            Input(Buy);
+            Assert.DoesNotContain("billing: consumed", Screen.ToString());
+            Assert.Contains("data:{result:true}", Screen.ToString());
+        }
+
+        [Fact]
+        public void RefusedConnectionAnswersFalse()
+        {
+            BillingClient.RefuseConnection = true;
+            Launch();
+            Input(Buy);
+            Assert.DoesNotContain("billing flow", Screen.ToString());
+            Assert.Contains("data:{result:false}", Screen.ToString());
+        }
+    }
+}
