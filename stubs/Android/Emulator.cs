@@ -51,8 +51,9 @@ namespace Android
         public static void Post(Action action) => queue.Add(action);
 
         /// <summary>
-        /// Runs the main thread's messages until none has come for quietMs. An exception that a
-        /// message throws is not caught, as an uncaught one ends an Android app.
+        /// Runs the main thread's messages until none has come for quietMs and the thread pool has no
+        /// queued work. An exception that a message throws is not caught, as an uncaught one ends an
+        /// Android app.
         /// </summary>
         public static void Pump(int quietMs = 200)
         {
@@ -60,8 +61,9 @@ namespace Android
             SynchronizationContext.SetSynchronizationContext(MainThread);
             try
             {
-                while (queue.TryTake(out var action, quietMs))
-                    action();
+                // Work that the app queued on the thread pool may still post to the main thread.
+                while (queue.TryTake(out var action, quietMs) || ThreadPool.PendingWorkItemCount > 0)
+                    action?.Invoke();
             }
             finally
             {

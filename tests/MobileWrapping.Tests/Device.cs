@@ -51,7 +51,10 @@ namespace MobileWrapping.Tests
         public void Dispose()
         {
             while (PopupNavigation.Instance.PopupStack.Count > 0)
+            {
                 PopupNavigation.Instance.PopAsync();
+                Emulator.Pump(10);
+            }
             while (Emulator.Top != null)
                 Emulator.Top.Finish();
             Emulator.Pump(50);
