@@ -4,25 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Java.Lang
-{
-    public class Object : IDisposable
-    {
-        public Class Class => new Class(GetType());
-        public void Dispose() => Dispose(true);
-        protected virtual void Dispose(bool disposing) { }
-    }
-}
-
-namespace Java.Lang
-{
-    public class Class
-    {
-        internal Class(System.Type type) { Name = type.FullName; }
-        public string Name { get; }
-    }
-}
-
 namespace Android.Runtime
 {
     [AttributeUsage(AttributeTargets.All)]

@@ -76,6 +76,18 @@ namespace Android
         /// <summary>The activity on the screen, or null once the app has left it.</summary>
         public static Activity Top => activities.LastOrDefault();
 
+        /// <summary>As on Android, every assembly that the app ships is loaded.</summary>
+        public static Assembly[] AppAssemblies()
+        {
+            foreach (var path in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+            {
+                try { Assembly.Load(AssemblyName.GetAssemblyName(path)); }
+                catch (BadImageFormatException) { }
+                catch (FileLoadException) { }
+            }
+            return AppDomain.CurrentDomain.GetAssemblies();
+        }
+
         /// <summary>The installed app's code.</summary>
         public static Assembly App { get; private set; }
 

@@ -48,17 +48,7 @@ namespace Xamarin.Forms.Platform.Android
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
         public void BeginInvokeOnMainThread(Action action) => Emulator.Post(action);
-        /// <summary>As on Android, every assembly that the app ships is loaded.</summary>
-        public Assembly[] GetAssemblies()
-        {
-            foreach (var path in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
-            {
-                try { Assembly.Load(AssemblyName.GetAssemblyName(path)); }
-                catch (BadImageFormatException) { }
-                catch (FileLoadException) { }
-            }
-            return AppDomain.CurrentDomain.GetAssemblies();
-        }
+        public Assembly[] GetAssemblies() => Emulator.AppAssemblies();
         public Ticker CreateTicker() => throw new NotSupportedException("This device runs no animations.");
         public string GetHash(string input) => GetMD5Hash(input);
         public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
