@@ -100,7 +100,6 @@ namespace Android.App
     {
         public Intent Intent { get; internal set; }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
-        public bool IsFinishing { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState) { }
@@ -117,7 +116,6 @@ namespace Android.App
 
         public void Finish()
         {
-            IsFinishing = true;
             Emulator.Finish(this);
         }
 

@@ -157,20 +157,6 @@ namespace Android
         class MainThreadContext : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state) => Emulator.Post(() => d(state));
-
-            public override void Send(SendOrPostCallback d, object state)
-            {
-                if (IsMainThread)
-                {
-                    d(state);
-                    return;
-                }
-                using (var done = new ManualResetEventSlim())
-                {
-                    Emulator.Post(() => { try { d(state); } finally { done.Set(); } });
-                    done.Wait();
-                }
-            }
         }
     }
 }

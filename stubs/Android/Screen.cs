@@ -24,7 +24,7 @@ namespace Android
             Emulator.Post(() =>
             {
                 if (line.StartsWith("{"))
-                    Natives(Windows.First()).OfType<Android.Webkit.WebView>().First().CallFromPage(PageInterface, PageMethod, line);
+                    Send(line);
                 else if (line == "back")
                     Emulator.Top?.OnBackPressed();
                 else if (line == "tap outside")
@@ -32,7 +32,7 @@ namespace Android
                 else if (line.StartsWith("tap "))
                     Tap(line.Substring(4));
                 else if (line.StartsWith("stars "))
-                    Natives(Windows.Last()).OfType<RatingBar>().First().SetRatingFromUser(float.Parse(line.Substring(6), CultureInfo.InvariantCulture));
+                    Stars(float.Parse(line.Substring(6), CultureInfo.InvariantCulture));
                 else if (line.StartsWith("type "))
                     Type(line.Substring(5));
                 else if (line.StartsWith("push "))
@@ -52,19 +52,34 @@ namespace Android
                 ((IButtonController)button).SendClicked();
         }
 
+        static void Send(string message)
+        {
+            var page = Natives(Windows.First()).OfType<Android.Webkit.WebView>().FirstOrDefault();
+            if (page == null)
+                Emulator.Print("no web page on the screen");
+            else
+                page.CallFromPage(PageInterface, PageMethod, message);
+        }
+
+        static void Stars(float stars)
+        {
+            var bar = Natives(Windows.Last()).OfType<RatingBar>().FirstOrDefault();
+            if (bar == null)
+                Emulator.Print("no rating bar on the screen");
+            else
+                bar.SetRatingFromUser(stars);
+        }
+
         static void Type(string text)
         {
-            var box = Elements(Windows.Last()).First(e => e is Editor || e is Entry);
-            if (box is Editor editor)
+            var editor = Elements(Windows.Last()).OfType<Editor>().FirstOrDefault();
+            if (editor == null)
             {
-                editor.Text = text;
-                ((IEditorController)editor).SendCompleted();
+                Emulator.Print("no text box on the screen");
+                return;
             }
-            else
-            {
-                ((Entry)box).Text = text;
-                ((IEntryController)box).SendCompleted();
-            }
+            editor.Text = text;
+            ((IEditorController)editor).SendCompleted();
         }
 
         public static void Print()
@@ -97,9 +112,6 @@ namespace Android
                     break;
                 case Editor editor:
                     Emulator.Print("  text box: " + (editor.Text ?? "(" + editor.Placeholder + ")"));
-                    break;
-                case Entry entry:
-                    Emulator.Print("  text box: " + (entry.Text ?? "(" + entry.Placeholder + ")"));
                     break;
             }
         }

@@ -41,7 +41,7 @@ namespace Android.Widget
         public int NumStars { get; set; } = 5;
         public float StepSize { get; set; } = 0.5f;
         float rating;
-        public float Rating { get => rating; set => SetRating(value, false); }
+        public float Rating { get => rating; set => SetRating(value); }
 
         public event EventHandler<RatingBarChangeEventArgs> RatingBarChange;
 
@@ -49,24 +49,22 @@ namespace Android.Widget
         public void SetRatingFromUser(float value)
         {
             if (!IsIndicator)
-                SetRating(value, true);
+                SetRating(value);
         }
 
-        void SetRating(float value, bool fromUser)
+        void SetRating(float value)
         {
             value = Math.Clamp((float)Math.Round(value / StepSize) * StepSize, 0, NumStars);
             if (value == rating)
                 return;
             rating = value;
-            RatingBarChange?.Invoke(this, new RatingBarChangeEventArgs(this, value, fromUser));
+            RatingBarChange?.Invoke(this, new RatingBarChangeEventArgs(value));
         }
 
         public class RatingBarChangeEventArgs : EventArgs
         {
-            public RatingBarChangeEventArgs(RatingBar ratingBar, float rating, bool fromUser) { RatingBar = ratingBar; Rating = rating; FromUser = fromUser; }
-            public RatingBar RatingBar { get; }
+            public RatingBarChangeEventArgs(float rating) { Rating = rating; }
             public float Rating { get; }
-            public bool FromUser { get; }
         }
 
         public override string ToString() => $"rating bar: {Rating} of {NumStars} stars";

@@ -37,11 +37,7 @@ namespace Android.Gms.Ads
 
 namespace Android.Gms.Ads.Reward
 {
-    public interface IRewardItem
-    {
-        string Type { get; }
-        int Amount { get; }
-    }
+    public interface IRewardItem { }
 
     public interface IRewardedVideoAdListener
     {
@@ -108,11 +104,7 @@ namespace Android.Gms.Ads.Reward
             });
         }
 
-        class RewardItem : IRewardItem
-        {
-            public string Type => "reward";
-            public int Amount => 1;
-        }
+        class RewardItem : IRewardItem { }
     }
 }
 

@@ -53,30 +53,27 @@ namespace Android.BillingClient.Api
 
     public class SkuDetails
     {
-        internal SkuDetails(string sku, string type) { Sku = sku; Type = type; }
+        internal SkuDetails(string sku) { Sku = sku; }
         public string Sku { get; }
-        public string Type { get; }
     }
 
     public class SkuDetailsParams
     {
         internal IList<string> Skus;
-        internal string Type;
         public static Builder NewBuilder() => new Builder();
 
         public class Builder
         {
             readonly SkuDetailsParams value = new SkuDetailsParams();
             public Builder SetSkusList(IList<string> skus) { value.Skus = skus; return this; }
-            public Builder SetType(string type) { value.Type = type; return this; }
+            public Builder SetType(string type) => this;
             public SkuDetailsParams Build() => value;
         }
     }
 
     public class QuerySkuDetailsResult
     {
-        internal QuerySkuDetailsResult(BillingResult result, IList<SkuDetails> skuDetails) { Result = result; SkuDetails = skuDetails; }
-        public BillingResult Result { get; }
+        internal QuerySkuDetailsResult(IList<SkuDetails> skuDetails) { SkuDetails = skuDetails; }
         public IList<SkuDetails> SkuDetails { get; }
     }
 
@@ -108,9 +105,8 @@ namespace Android.BillingClient.Api
 
     public class ConsumeResult
     {
-        internal ConsumeResult(BillingResult result, string token) { BillingResult = result; PurchaseToken = token; }
+        internal ConsumeResult(BillingResult result) { BillingResult = result; }
         public BillingResult BillingResult { get; }
-        public string PurchaseToken { get; }
     }
 
     public class BillingClient
@@ -149,7 +145,7 @@ namespace Android.BillingClient.Api
         public void EndConnection() => Emulator.Print("billing: disconnected");
 
         public Task<QuerySkuDetailsResult> QuerySkuDetailsAsync(SkuDetailsParams query) => Task.FromResult(
-            new QuerySkuDetailsResult(new BillingResult(BillingResponseCode.Ok), query.Skus.Select(s => new SkuDetails(s, query.Type)).ToList()));
+            new QuerySkuDetailsResult(query.Skus.Select(s => new SkuDetails(s)).ToList()));
 
         public BillingResult LaunchBillingFlow(Activity activity, BillingFlowParams flow)
         {
@@ -176,7 +172,7 @@ namespace Android.BillingClient.Api
         public Task<ConsumeResult> ConsumeAsync(ConsumeParams consume)
         {
             Emulator.Print("billing: consumed " + consume.PurchaseToken);
-            return Task.FromResult(new ConsumeResult(new BillingResult(BillingResponseCode.Ok), consume.PurchaseToken));
+            return Task.FromResult(new ConsumeResult(new BillingResult(BillingResponseCode.Ok)));
         }
     }
 }

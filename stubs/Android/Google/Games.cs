@@ -21,19 +21,12 @@ namespace Android.Gms.Common.Apis
     public static class CommonStatusCodes
     {
         public const int SignInRequired = 4;
-        public const int NetworkError = 7;
     }
 }
 
 namespace Android.Gms.Auth.Api.SignIn
 {
     using Android.Gms.Common.Apis;
-
-    public static class GoogleSignInStatusCodes
-    {
-        public const int SignInFailed = 12500;
-        public const int SignInCancelled = 12501;
-    }
 
     public class GoogleSignInAccount
     {
@@ -59,7 +52,6 @@ namespace Android.Gms.Auth.Api.SignIn
         internal GoogleSignInResult(GoogleSignInAccount account) { SignInAccount = account; }
         public GoogleSignInAccount SignInAccount { get; }
         public bool IsSuccess => SignInAccount != null;
-        public int StatusCode => IsSuccess ? 0 : GoogleSignInStatusCodes.SignInCancelled;
     }
 
     public static class GoogleSignIn
