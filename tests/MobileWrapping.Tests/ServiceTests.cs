@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Reflection;
 using System.Threading.Tasks;
 using Android.BillingClient.Api;
 using Android.Gms.Ads.Reward;
@@ -56,6 +57,34 @@ namespace MobileWrapping.Tests
             Launch();
             Assert.Contains("notification channel: bubble_shooter_notification_channel (Bubble Shooter Notifications)", Screen.ToString());
             Assert.Contains("firebase: subscribed to topic reminder", Screen.ToString());
+        }
+
+        /// <summary>Constants gives a one-field config on iOS: the constructor warns and sets nothing.</summary>
+        [Fact]
+        public void ConfigWithAnotherFieldCountOnlyWarns()
+        {
+            Launch();
+            var android = Xamarin.Forms.Device.PlatformServices;
+            var ios = DispatchProxy.Create<Xamarin.Forms.Internals.IPlatformServices, OtherPlatform>();
+            ((OtherPlatform)(object)ios).Inner = android;
+            Xamarin.Forms.Device.PlatformServices = ios;
+            try
+            {
+                Activator.CreateInstance(AndroidApp.GetType("MobileWrapping.Droid.PushNotifications"));
+            }
+            finally
+            {
+                Xamarin.Forms.Device.PlatformServices = android;
+            }
+            Assert.Contains("AppCenter event: Warning:FirebasePushNotifications", Screen.ToString());
+            Assert.Equal(1, Count("firebase: subscribed to topic"));
+        }
+
+        public class OtherPlatform : DispatchProxy
+        {
+            public Xamarin.Forms.Internals.IPlatformServices Inner;
+            protected override object Invoke(MethodInfo method, object[] args) =>
+                method.Name == "get_RuntimePlatform" ? Xamarin.Forms.Device.iOS : method.Invoke(Inner, args);
         }
 
         [Fact]
