@@ -37,8 +37,8 @@ namespace Android
         public static bool IsOnline => Setting("DEVICE_NETWORK") != "off";
 
         /// <summary>The installed app's package name and version, from its manifest.</summary>
-        public static string PackageName { get; set; }
-        public static string VersionName { get; set; }
+        public static string PackageName { get; private set; }
+        public static string VersionName { get; private set; }
 
         public static void Print(string line) => Console.WriteLine(line);
 
