@@ -65,6 +65,9 @@ namespace MobileWrapping.Droid
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
         }
 
+        // The back key goes to an open popup first.
+        public override void OnBackPressed() => Rg.Plugins.Popup.Popup.SendBackPressed(base.OnBackPressed);
+
         // This is for maintaining GameCenter state when user clicks off and on again and for also when the authenticate Intent completes
         protected override void OnActivityResult(int requestCode, Android.App.Result resultCode, Android.Content.Intent data)
         {

@@ -17,6 +17,20 @@ namespace Rg.Plugins.Popup
         public static Context Context { get; private set; }
 
         public static void Init(Context context) => Context = context;
+
+        /// <summary>The back key goes to the top popup, which closes unless it takes the key; with none open the handler runs.</summary>
+        public static bool SendBackPressed(System.Action backPressedHandler = null)
+        {
+            var stack = Services.PopupNavigation.Instance.PopupStack;
+            if (stack.Count == 0)
+            {
+                backPressedHandler?.Invoke();
+                return false;
+            }
+            if (!stack[stack.Count - 1].SendBackButtonPressed())
+                Services.PopupNavigation.Instance.PopAsync();
+            return true;
+        }
     }
 }
 

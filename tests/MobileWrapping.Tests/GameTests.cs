@@ -107,6 +107,23 @@ namespace MobileWrapping.Tests
         }
 
         [Fact]
+        public void BackClosesTheOpenPopupNotTheApp()
+        {
+            Launch();
+            Input(RateMe);
+            Input("back");
+            Assert.Contains("\"rating\":0,", Screen.ToString());
+            Assert.Contains("\"isRated\":false,\"isLater\":false,\"isNever\":false", Screen.ToString());
+            Assert.Contains("screen: HybridWebViewPage", Shown());
+            Input("{\"action\":\"showRateMePopup\",\"id\":7,\"data\":{}}");
+            Input("stars 2");
+            Input("back");
+            Assert.Contains("showRateMePopup({id:7,status:'done'", Screen.ToString());
+            Input("{\"action\":\"getPlatform\",\"id\":6}");
+            Assert.Contains("getPlatform({id:6,status:'done'", Screen.ToString());
+        }
+
+        [Fact]
         public void LaterAndNeverAreAnswered()
         {
             Launch();
