@@ -12,7 +12,7 @@ namespace MobileWrapping
         /// <summary>
         /// Local time cut to whole seconds, e.g. 14:05:09.730 becomes 14:05:09.
         /// </summary>
-        public DateTime TimePopup = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+        public DateTime TimePopup = new DateTime(DateTime.Now.Ticks / TimeSpan.TicksPerSecond * TimeSpan.TicksPerSecond);
         public bool IsRated;
         public bool IsLater;
         public bool IsNever;

@@ -60,7 +60,7 @@ namespace MobileWrapping
             // the next Current resolve the service again.
             if (implementation != null && implementation.IsValueCreated)
             {
-                implementation.Value.Dispose();
+                implementation.Value?.Dispose();
                 implementation = new Lazy<IInAppPayment>(() => CreateInAppPayment(), System.Threading.LazyThreadSafetyMode.PublicationOnly);
             }
         }

@@ -115,9 +115,9 @@ namespace MobileWrapping
             // The cast truncates toward zero, so a bar value of 3.7 records 3. With StepSize 1 the
             // value is normally whole.
             _appRatingResult.Rating = (int)customRatingBar.Rating;
-            // CheckAppCountAndRate runs on a pool thread and is not awaited, so the popup is
-            // popped at once without waiting for the store prompt.
-            Task.Run(() => { return CheckAppCountAndRate(); });
+            // CheckAppCountAndRate is posted to the main thread, so the popup is popped first
+            // without waiting for the store prompt.
+            Device.BeginInvokeOnMainThread(async () => await CheckAppCountAndRate());
             PopupNavigation.Instance.PopAsync();
         }
 
@@ -127,7 +127,7 @@ namespace MobileWrapping
             // customRatingBar.Rating rather than the event argument.
             customRatingBar.Rating = e;
             _appRatingResult.Rating = (int)customRatingBar.Rating;
-            Task.Run(() => { return CheckAppCountAndRate(); });
+            Device.BeginInvokeOnMainThread(async () => await CheckAppCountAndRate());
             PopupNavigation.Instance.PopAsync();
         }
 

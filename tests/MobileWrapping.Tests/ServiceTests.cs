@@ -159,6 +159,17 @@ namespace MobileWrapping.Tests
             Assert.Contains("data:{result:true}", Screen.ToString());
         }
 
+        /// <summary>A platform without a store resolves none; Dispose then lets the next use resolve it again.</summary>
+        [Fact]
+        public void DisposeAfterNoStoreResolvesAgain()
+        {
+            typeof(CrossInAppPayment).GetField("implementation", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Lazy<IInAppPayment>(() => null));
+            Assert.False(CrossInAppPayment.IsSupported);
+            CrossInAppPayment.Dispose();
+            Assert.True(CrossInAppPayment.IsSupported);
+        }
+
         [Fact]
         public void RefusedConnectionAnswersFalse()
         {
