@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -41,15 +42,16 @@ namespace MobileWrapping.Droid
 
             // Title and body come first from the notification part, then from the data keys
             // "title" or "body", then from fixed text.
-            if (title == string.Empty)
+            if (string.IsNullOrEmpty(title))
                 title = data.ContainsKey("title") ? data["title"] : "Message";
 
-            if(messageBody == string.Empty)
+            if(string.IsNullOrEmpty(messageBody))
                 messageBody = data.ContainsKey("body") ? data["body"] : "Notification";
 
             Bitmap bitmap = BitmapFactory.DecodeResource(Resources, Resource.Drawable.icon);
-            // OneShot lets the tap intent fire only once.
-            var pendingIntent = PendingIntent.GetActivity(this, PushNotifications.NotificationID, intent, PendingIntentFlags.OneShot);
+            // OneShot lets the tap intent fire only once; UpdateCurrent puts this message's extras into a
+            // pending intent still waiting from an earlier one; Android 12 asks for Immutable.
+            var pendingIntent = PendingIntent.GetActivity(this, PushNotifications.NotificationID, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             var notificationBuilder = new NotificationCompat.Builder(this, PushNotifications.ChannelID)
                                       .SetSmallIcon(Resource.Drawable.icon)
@@ -60,20 +62,34 @@ namespace MobileWrapping.Droid
                                       .SetContentIntent(pendingIntent);
 
             // The picture is downloaded and decoded before Notify, so the notification appears
-            // only after the fetch finishes.
+            // only after the fetch finishes; one that cannot be fetched leaves it without a picture.
             if (data.ContainsKey("ImageUrl"))
             {
-                var connection = (HttpURLConnection)new URL(data["ImageUrl"].ToString()).OpenConnection();
-                connection.DoInput = true;
-                connection.Connect();
-                var imageBitmap = BitmapFactory.DecodeStream(connection.InputStream);
+                HttpURLConnection connection = null;
+                try
+                {
+                    connection = (HttpURLConnection)new URL(data["ImageUrl"].ToString()).OpenConnection();
+                    connection.DoInput = true;
+                    connection.Connect();
+                    Bitmap imageBitmap;
+                    using (var stream = connection.InputStream)
+                        imageBitmap = BitmapFactory.DecodeStream(stream);
 
-                var bigPictureSyle = new NotificationCompat.BigPictureStyle()
-                                    .BigPicture(imageBitmap)
-                                    .SetSummaryText(messageBody);
+                    var bigPictureSyle = new NotificationCompat.BigPictureStyle()
+                                        .BigPicture(imageBitmap)
+                                        .SetSummaryText(messageBody);
 
-                connection.Dispose();
-                notificationBuilder.SetStyle(bigPictureSyle);
+                    notificationBuilder.SetStyle(bigPictureSyle);
+                }
+                catch (Exception e)
+                {
+                    Logger.Warning(PushNotifications.TAG, $"Notification picture not loaded: {e.Message}");
+                }
+                finally
+                {
+                    connection?.Disconnect();
+                    connection?.Dispose();
+                }
             }
 
             var notificationManager = NotificationManager.FromContext(this);

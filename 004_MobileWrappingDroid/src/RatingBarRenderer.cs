@@ -23,6 +23,9 @@ namespace MobileWrapping.Droid
         protected override void OnElementChanged(ElementChangedEventArgs<CustomRatingBar> e)
         {
             base.OnElementChanged(e);
+            // A detached renderer gets no new element and builds nothing.
+            if (e.NewElement == null)
+                return;
 
             _aRatingBar = new RatingBar(_context);
 

@@ -11,9 +11,9 @@ namespace MobileWrapping.Droid
     [Activity(Theme = "@style/MyTheme.Splash", MainLauncher = true, NoHistory = true)]
     public class SplashActivity : AppCompatActivity
     {
-        public override void OnCreate(Bundle savedInstanceState, PersistableBundle persistentState)
+        protected override void OnCreate(Bundle savedInstanceState)
         {
-            base.OnCreate(savedInstanceState, persistentState);
+            base.OnCreate(savedInstanceState);
             if (!Xamarin.Forms.Forms.IsInitialized)
             {
                 Xamarin.Forms.Forms.Init(this, savedInstanceState);

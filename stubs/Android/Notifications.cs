@@ -1,8 +1,9 @@
-// Stand-in for Android's services, notifications and bitmaps, AndroidX's NotificationCompat and
-// java.net's HTTP connection: channels and posted notifications are printed (id, channel, title, text,
-// the tap intent's extras, the picture's size); bitmaps are PNG images; the URL connection makes a
-// real HTTP GET.
+// Stand-in for Android 12's services, notifications, pending intents and bitmaps, AndroidX's
+// NotificationCompat and java.net's HTTP connection: channels and posted notifications are printed (id,
+// channel, title, text, the tap intent's extras, the picture's size); bitmaps are PNG images; the URL
+// connection makes a real HTTP GET.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -57,12 +58,31 @@ namespace Android.App
     }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000 }
+    public enum PendingIntentFlags { OneShot = 0x40000000, UpdateCurrent = 0x8000000, Immutable = 0x4000000, Mutable = 0x2000000 }
 
     public class PendingIntent
     {
         internal Intent Intent;
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { Intent = intent };
+
+        // The system keeps them until they are sent; no input on this device taps a notification.
+        static readonly Dictionary<string, PendingIntent> waiting = new Dictionary<string, PendingIntent>();
+
+        /// <summary>
+        /// From Android 12 one of Immutable or Mutable must be given. An intent that differs only in
+        /// its extras, under the same request code, gets the pending intent already made, with its old
+        /// extras unless UpdateCurrent puts the new ones in.
+        /// </summary>
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+        {
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.S && (flags & (PendingIntentFlags.Immutable | PendingIntentFlags.Mutable)) == 0)
+                throw new ArgumentException("Targeting S+ (version 31 and above) requires that one of FLAG_IMMUTABLE or FLAG_MUTABLE be specified when creating a PendingIntent.");
+            var key = $"{requestCode} {intent.Component} {intent.Action} {intent.Data}";
+            if (!waiting.TryGetValue(key, out var pending))
+                waiting[key] = pending = new PendingIntent { Intent = intent };
+            else if (flags.HasFlag(PendingIntentFlags.UpdateCurrent))
+                pending.Intent = intent;
+            return pending;
+        }
     }
 }
 
@@ -73,13 +93,13 @@ namespace Android.Content.Res
 
 namespace Android.OS
 {
-    public enum BuildVersionCodes { O = 26, Q = 29 }
+    public enum BuildVersionCodes { O = 26, S = 31 }
 
     public static class Build
     {
         public static class VERSION
         {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.Q;
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.S;
         }
     }
 }
@@ -166,5 +186,6 @@ namespace Java.Net
         public bool DoInput { get; set; }
         public void Connect() => response = new HttpClient().GetAsync(uri).Result.EnsureSuccessStatusCode();
         public Stream InputStream => response.Content.ReadAsStream();
+        public void Disconnect() => response?.Dispose();
     }
 }

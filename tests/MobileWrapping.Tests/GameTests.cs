@@ -124,6 +124,14 @@ namespace MobileWrapping.Tests
         }
 
         [Fact]
+        public void DetachedRatingBarRendererBuildsNothing()
+        {
+            var renderer = Xamarin.Forms.Platform.Android.AppCompat.Platform.CreateRendererWithContext(new CustomRatingBar(), new Android.App.Activity());
+            renderer.SetElement(null);
+            Assert.Null(renderer.Element);
+        }
+
+        [Fact]
         public void LaterAndNeverAreAnswered()
         {
             Launch();

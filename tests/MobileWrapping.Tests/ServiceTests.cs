@@ -105,6 +105,7 @@ namespace MobileWrapping.Tests
             Assert.Contains(": Message / Notification; tap: intent MobileWrapping.Droid.MainActivity\n", Screen.ToString());
         }
 
+        /// <summary>A picture that cannot be fetched leaves the notification without one.</summary>
         [Fact]
         public void ImageUrlAddsTheBigPicture()
         {
@@ -122,6 +123,8 @@ namespace MobileWrapping.Tests
             Input("push {\"title\":\"Hi\",\"data\":{\"ImageUrl\":\"http://127.0.0.1:18765/picture.png\"}}");
             listener.Stop();
             Assert.Contains("; picture 3x2", Screen.ToString());
+            Input("push {\"title\":\"Later\",\"data\":{\"ImageUrl\":\"http://127.0.0.1:18765/picture.png\"}}");
+            Assert.Contains(": Later / Notification; tap: intent MobileWrapping.Droid.MainActivity extras {ImageUrl=http://127.0.0.1:18765/picture.png}\n", Screen.ToString());
         }
     }
 
