@@ -1,4 +1,4 @@
-// Stand-in for the attribution SDK's Java classes behind the 001 binding, written from the binding's
+// Stand-in for the attribution SDK's Java classes behind the binding, written from the binding's
 // members and names: Exlytics keeps an exception count for the Application given to setContext;
 // PartnerData keeps the partners' maps; a referrer's start fills its map under Payload's keys
 // (GoogleReferrer from the device's install referrer, the INSTALL_REFERRER setting, else
