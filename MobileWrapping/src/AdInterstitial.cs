@@ -11,6 +11,6 @@ namespace MobileWrapping
     {
         public virtual async Task ShowAd() { }
         public virtual void CloseAd() { }
-        public virtual bool IsLoaded() {             return false;         }
+        public virtual bool IsLoaded() { return false; }
     }
 }

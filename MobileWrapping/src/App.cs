@@ -47,7 +47,7 @@ namespace MobileWrapping
             AppCenter.Start("ios={your-ios-app-secret};" +
                   "android={your-android-app-secret};",
                   typeof(Analytics), typeof(Crashes));
-            // Сontinuation of unhandled crash events to the next launch of the Application.
+            // Continuation of unhandled crash events to the next launch of the Application.
             Crashes.GetLastSessionCrashReportAsync();
         }
 

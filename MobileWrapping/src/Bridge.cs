@@ -142,7 +142,7 @@ namespace MobileWrapping
                             var requestData = GetPaymentResultRequestModel(data);
                             var requestResult = await Purchase.PurchaseItem(requestData.Data.ProductId, requestData.Data.Payload, "purchase");
                             // The purchase result goes in as serialized JSON inside the literal.
-                            result = "{id:" + action.Id + ",status:'done',data:{result:" + JsonConvert.SerializeObject(requestResult).ToString() + "}}";
+                            result = "{id:" + action.Id + ",status:'done',data:{result:" + JsonConvert.SerializeObject(requestResult) + "}}";
                             break;
                         }
 
@@ -153,7 +153,7 @@ namespace MobileWrapping
                             // overwritten with the popup outcome.
                             var rsp = await GameCenter.ShowRateMePopup();
                             var requestResult = SetGameCenterRateMePopupResultModel(model, rsp);
-                            result = "{id:" + action.Id + ",status:'done',data:{result:" + JsonConvert.SerializeObject(requestResult).ToString() + "}}";
+                            result = "{id:" + action.Id + ",status:'done',data:{result:" + JsonConvert.SerializeObject(requestResult) + "}}";
                             break;
                         }
 

@@ -18,7 +18,7 @@ namespace MobileWrapping
         /// <summary>
         /// Gets if the plugin is supported on the current platform.
         /// </summary>
-        public static bool IsSupported => implementation.Value == null ? false : true;
+        public static bool IsSupported => implementation.Value != null;
 
         /// <summary>
         /// Current plugin implementation to use

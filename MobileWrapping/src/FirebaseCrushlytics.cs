@@ -18,7 +18,7 @@ namespace MobileWrapping
 
 		public void SendEvent(string eventId, IDictionary<string, string> parameters) { }
 
-		public void RecordException(Exception e) {		}
+		public void RecordException(Exception e) { }
 
 		/// <summary>
 		/// One-argument calls bind to the overload above, not to this one with its default.

@@ -72,7 +72,7 @@ namespace MobileWrapping
         public virtual async Task<GameCenterSubmitAchivmentResult> SubmitAchievement(string identifier, double percentComplete)
         {
             // Error is left null.
-            return new GameCenterSubmitAchivmentResult() {    };
+            return new GameCenterSubmitAchivmentResult();
         }
 
         public virtual async Task<bool> SubmitScore(string identifier, long score)
@@ -96,7 +96,7 @@ namespace MobileWrapping
         {
             // Completes when the popup's callback fires, so this waits for the user's choice, not
             // just the push. TrySetResult ignores any repeat callbacks.
-            var tcs  =  new TaskCompletionSource<AppRatingResult>();
+            var tcs = new TaskCompletionSource<AppRatingResult>();
             var page = new RateMePopup(new AppRatingResult((r) => { tcs.TrySetResult(r); }));
             await PopupNavigation.Instance.PushAsync(page);
             return await tcs.Task;

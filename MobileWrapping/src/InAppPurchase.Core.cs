@@ -57,9 +57,9 @@ namespace MobileWrapping
                     }
                     else if (purchase.State == PurchaseState.Purchased)
                     {
-                        Logger.Trace(tag, $"Purchase state is: {purchase.State.ToString()}; productId = {productId}; payload = {payload}");
+                        Logger.Trace(tag, $"Purchase state is: {purchase.State}; productId = {productId}; payload = {payload}");
                         // On iOS the item is left unconsumed and success is reported at once.
-                        if (Xamarin.Forms.Device.RuntimePlatform == Device.iOS)
+                        if (Device.RuntimePlatform == Device.iOS)
                         {
                             return true;
                         }
@@ -68,7 +68,7 @@ namespace MobileWrapping
 
                         if (consumedPurchase)
                         {
-                            Logger.Trace(tag, $"Consumed Item: {consumedPurchase.ToString()}. Purchase state is: {purchase.State.ToString()}. productId = {productId}; payload = {payload}");
+                            Logger.Trace(tag, $"Consumed Item: {consumedPurchase}. Purchase state is: {purchase.State}. productId = {productId}; payload = {payload}");
                         }
                     }
                     return true;

@@ -9,11 +9,7 @@ namespace MobileWrapping
 {
     class MobileEvent: IMobileEvent
     {
-        /// <summary>
-        /// Instance is still null when its own initializer runs, so this always creates a new
-        /// MobileEvent.
-        /// </summary>
-        public static IMobileEvent Instance = Instance ?? new MobileEvent();
+        public static IMobileEvent Instance = new MobileEvent();
         public bool BackButton { get; set; }
         public bool VolumeUpButton { get; set; }
         public bool VolumeDownButton { get; set; }

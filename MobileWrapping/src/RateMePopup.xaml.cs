@@ -137,7 +137,7 @@ namespace MobileWrapping
         /// </summary>
         async Task CheckAppCountAndRate()
         {
-            if ((customRatingBar.Rating > 3))
+            if (customRatingBar.Rating > 3)
             {
                 await RateApplication();
             }
