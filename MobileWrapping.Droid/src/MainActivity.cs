@@ -53,8 +53,7 @@ namespace MobileWrapping.Droid
             new PushNotifications();
             Bridge.GameCenter = new GameCenterDroid(this);
 
-            App theApp = new App();
-            LoadApplication(theApp);
+            LoadApplication(new App());
         }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Android.Content.PM.Permission[] grantResults)

@@ -144,7 +144,7 @@ namespace MobileWrapping.Droid
         public static void CreateNotificationChannel()
         {
             // Notification channels exist only from API 26; older versions post without one.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
                 return;
 
             // Calling this again with an existing id is allowed. Android keeps that channel's
@@ -154,7 +154,7 @@ namespace MobileWrapping.Droid
                 Description = ChannelDescription
             };
 
-            var notificationManager = (NotificationManager)(Application.Context.GetSystemService(Context.NotificationService));
+            var notificationManager = (NotificationManager)Application.Context.GetSystemService(Context.NotificationService);
             notificationManager.CreateNotificationChannel(channel);
 
         }

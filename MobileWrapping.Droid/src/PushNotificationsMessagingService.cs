@@ -23,9 +23,9 @@ namespace MobileWrapping.Droid
             // A data-only message has no notification part, so title and body start empty and are
             // filled from the data below.
             string messageBody = message.GetNotification() == null ? string.Empty : message.GetNotification().Body;
-            string titleBody = message.GetNotification() == null ? string.Empty : message.GetNotification().Title;
+            string messageTitle = message.GetNotification() == null ? string.Empty : message.GetNotification().Title;
             Logger.Trace(PushNotifications.TAG, $"Notification Message Body: {messageBody}");
-            SendNotification(titleBody, messageBody, message.Data);
+            SendNotification(messageTitle, messageBody, message.Data);
         }
 
         void SendNotification(string title, string messageBody, IDictionary<string, string> data)
@@ -68,18 +68,18 @@ namespace MobileWrapping.Droid
                 HttpURLConnection connection = null;
                 try
                 {
-                    connection = (HttpURLConnection)new URL(data["ImageUrl"].ToString()).OpenConnection();
+                    connection = (HttpURLConnection)new URL(data["ImageUrl"]).OpenConnection();
                     connection.DoInput = true;
                     connection.Connect();
                     Bitmap imageBitmap;
                     using (var stream = connection.InputStream)
                         imageBitmap = BitmapFactory.DecodeStream(stream);
 
-                    var bigPictureSyle = new NotificationCompat.BigPictureStyle()
+                    var bigPictureStyle = new NotificationCompat.BigPictureStyle()
                                         .BigPicture(imageBitmap)
                                         .SetSummaryText(messageBody);
 
-                    notificationBuilder.SetStyle(bigPictureSyle);
+                    notificationBuilder.SetStyle(bigPictureStyle);
                 }
                 catch (Exception e)
                 {

@@ -100,7 +100,7 @@ namespace MobileWrapping.Droid.Code.GameCenter
             if (Account == null)
                 return new GameCenterSubmitAchivmentResult() { Error = "Player is not signed in" };
             await GamesClass.GetAchievementsClient(_activity, Account).SetStepsImmediateAsync(identifier, (int)percentComplete);
-            return new GameCenterSubmitAchivmentResult() { };
+            return new GameCenterSubmitAchivmentResult();
         }
 
         public override async Task<bool> ShowAchievements()
